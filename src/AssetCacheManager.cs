@@ -214,8 +214,7 @@ namespace drabeNia.Common
                 return;
             }
 
-            // Texture results are never added to the texture cache here, so this branch hits only
-            // if the cache is filled elsewhere.
+            // A cached path completes synchronously, inside this call.
             if (_assetTextureCacheDict.ContainsKey(resId))
             {
                 completeCb.Invoke(AsyncResult<Texture2D>.GetSuccess(_assetTextureCacheDict[resId]));
@@ -232,6 +231,11 @@ namespace drabeNia.Common
                 {
                     var action = _textureCompleteDict[resId];
                     _textureCompleteDict.Remove(resId);
+                    if (res.IsSuccess)
+                    {
+                        _assetTextureCacheDict.Add(resId, res.Object);
+                    }
+
                     action?.Invoke(res);
                 }, progressCb);
             }
