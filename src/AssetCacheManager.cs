@@ -305,15 +305,24 @@ namespace drabeNia.Common
 
         /// <summary>
         /// Calls Resources.UnloadAsset on every cached object but leaves the dictionary intact.
-        /// ClearCaCheAndUnloadAB clears it afterwards.
+        /// ClearCaCheAndUnloadAB clears it afterwards. Unity refuses to unload a GameObject, so a
+        /// GameObject, like a null array, is only dropped with the cache.
         /// </summary>
         private void UnloadAssetBundle()
         {
             foreach (var objs in _assetCacheDict.Values)
             {
+                if (objs == null)
+                {
+                    continue;
+                }
+
                 foreach (var obj in objs)
                 {
-                    Resources.UnloadAsset(obj);
+                    if (!(obj is GameObject))
+                    {
+                        Resources.UnloadAsset(obj);
+                    }
                 }
             }
         }

@@ -6,6 +6,9 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
+// A GameObject joins the one stand-in scene, so no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class AssetCacheManagerTests
 {
     /// <summary>
@@ -39,7 +42,8 @@ public class AssetCacheManagerTests
         public void LoadAssetBundle<T>(string resId, Action<AsyncResult<T[]>> completeCb, Action<float> progressCb = null)
             where T : Object
         {
-            Answer(resId, completeCb, Bundle as T[] ?? new[] { Activator.CreateInstance<T>() });
+            // A Bundle of another type answers a null array.
+            Answer(resId, completeCb, Bundle == null ? new[] { Activator.CreateInstance<T>() } : Bundle as T[]);
         }
     }
 
@@ -154,5 +158,23 @@ public class AssetCacheManagerTests
         manager.ClearCaCheAndUnloadAB();
         loadAll();
         Assert.Equal(10, _loader.Paths.Count);
+    }
+
+    [Fact]
+    public void UnloadingPassesOverGameObjectsAndNullArrays()
+    {
+        var manager = new AssetCacheManager(_loader);
+        var tree = new GameObject("tree");
+        _loader.Bundle = new[] { tree };
+        Load(manager, ResType.GameObject, "tree");
+        _loader.Bundle = new Object[0];
+        Assert.Throws<NullReferenceException>(() => Load(manager, ResType.CubeMap, "lost"));
+
+        manager.ClearCaCheAndUnloadAB();
+        _loader.Bundle = null;
+        Load(manager, ResType.CubeMap, "lost");
+        Object.Destroy(tree);
+
+        Assert.Equal(new[] { "tree", "lost", "lost" }, _loader.Paths);
     }
 }

@@ -38,10 +38,15 @@ namespace UnityEngine
     public static class Resources
     {
         /// <summary>
-        /// The stand-in keeps no asset memory, so there is nothing to free.
+        /// The stand-in keeps no asset memory, so there is nothing to free. As in Unity, a
+        /// GameObject is refused.
         /// </summary>
         public static void UnloadAsset(Object assetToUnload)
         {
+            if (assetToUnload is GameObject)
+            {
+                throw new ArgumentException("UnloadAsset can only be used on individual assets, not on GameObjects");
+            }
         }
     }
 
