@@ -25,33 +25,33 @@ namespace drabeNia.Common
 			}
 		}
 
-		private Dictionary<Light, LightControl.LightInfo> _directionLightInfos = new Dictionary<UnityEngine.Light, LightControl.LightInfo>();
+		private Dictionary<Light, LightInfo> _capturedLightInfos = new Dictionary<Light, LightInfo>();
 
-		private Dictionary<Light, LightControl.LightInfo> _WeatherLightInfos = new Dictionary<UnityEngine.Light, LightControl.LightInfo>();
+		private Dictionary<Light, LightInfo> _WeatherLightInfos = new Dictionary<Light, LightInfo>();
 
 		public void CaptureLights(IgnoreLightType currentType)
 		{
 			// The snapshot is kept until ResumeLights clears it, so a second call cannot record
 			// lights that LightHide already deactivated as their original state.
-			if (this._directionLightInfos.Count > 0)
+			if (this._capturedLightInfos.Count > 0)
 			{
 				Debug.Log("Count");
 				return;
 			}
 			// A light type is captured only when its flag is clear in currentType.
-			if ((currentType & IgnoreLightType.Directional) <= (IgnoreLightType)0)
+			if ((currentType & IgnoreLightType.Directional) == 0)
 			{
 				this.CaptureLightByType(LightType.Directional);
 			}
-			if ((currentType & IgnoreLightType.Point) <= (IgnoreLightType)0)
+			if ((currentType & IgnoreLightType.Point) == 0)
 			{
 				this.CaptureLightByType(LightType.Point);
 			}
-			if ((currentType & IgnoreLightType.Spot) <= (IgnoreLightType)0)
+			if ((currentType & IgnoreLightType.Spot) == 0)
 			{
 				this.CaptureLightByType(LightType.Spot);
 			}
-			if ((currentType & IgnoreLightType.Area) <= (IgnoreLightType)0)
+			if ((currentType & IgnoreLightType.Area) == 0)
 			{
 				this.CaptureLightByType(LightType.Area);
 			}
@@ -66,7 +66,7 @@ namespace drabeNia.Common
 				// is recorded once.
 				if (lights[i] && !this._WeatherLightInfos.ContainsKey(lights[i]))
 				{
-					LightControl.LightInfo lightInfo = new LightControl.LightInfo();
+					LightInfo lightInfo = new LightInfo();
 					lightInfo.type = lights[i].type;
 					lightInfo.state = lights[i].gameObject.activeSelf;
 					this._WeatherLightInfos.Add(lights[i], lightInfo);
@@ -82,16 +82,16 @@ namespace drabeNia.Common
 			where light.type == type
 			select light)
 			{
-				LightControl.LightInfo lightInfo = new LightControl.LightInfo();
+				LightInfo lightInfo = new LightInfo();
 				lightInfo.type = current.type;
 				lightInfo.state = current.gameObject.activeSelf;
-				this._directionLightInfos[current] = lightInfo;
+				this._capturedLightInfos[current] = lightInfo;
 			}
 		}
 
 		public void LightHide()
 		{
-			foreach (KeyValuePair<Light, LightControl.LightInfo> current in this._directionLightInfos)
+			foreach (KeyValuePair<Light, LightInfo> current in this._capturedLightInfos)
 			{
 				// Weather lights stay on, and destroyed lights are skipped.
 				if (current.Key && !this._WeatherLightInfos.ContainsKey(current.Key))
@@ -105,7 +105,7 @@ namespace drabeNia.Common
 		{
 			try
 			{
-				foreach (KeyValuePair<Light, LightControl.LightInfo> current in this._directionLightInfos)
+				foreach (KeyValuePair<Light, LightInfo> current in this._capturedLightInfos)
 				{
 					if (current.Key)
 					{
@@ -124,7 +124,7 @@ namespace drabeNia.Common
 			}
 			// This runs even if restoring throws, so the next CaptureLights takes a fresh
 			// snapshot.
-			this._directionLightInfos.Clear();
+			this._capturedLightInfos.Clear();
 		}
 
 		public class LightInfo
