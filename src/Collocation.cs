@@ -42,7 +42,6 @@ namespace drabeNia.Common
 				return;
 			}
 			this._load = true;
-			this._dicProbe = new Dictionary<ReflectionProbe, bool>();
 			this._skybox = RenderSettings.skybox;
 			this.defaultSkyboxData = new StaticSkyboxData();
 			// Enums are stored as ints and cast back on restore.
@@ -58,11 +57,11 @@ namespace drabeNia.Common
 			this._dicProbe = new Dictionary<ReflectionProbe, bool>();
 			// Only active probes are found. They are disabled here, and probes created later are
 			// left alone by ReSetData.
-			ReflectionProbe[] array = UnityEngine.Object.FindObjectsOfType<ReflectionProbe>();
-			for (int i = 0; i < array.Length; i++)
+			ReflectionProbe[] probes = UnityEngine.Object.FindObjectsOfType<ReflectionProbe>();
+			for (int i = 0; i < probes.Length; i++)
 			{
-				this._dicProbe.Add(array[i], array[i].enabled);
-				array[i].enabled = false;
+				this._dicProbe.Add(probes[i], probes[i].enabled);
+				probes[i].enabled = false;
 			}
 		}
 
