@@ -348,11 +348,11 @@ namespace drabeNia.Common
         /// The key must be the resolved path used as the cache key, not the raw guid passed to
         /// Load.
         /// </summary>
-        public void releaseCache(string guid)
+        public void releaseCache(string resId)
         {
-            _assetCacheDict.Remove(guid);
-            _assetTextureCacheDict.Remove(guid);
-            _textCacheDict.Remove(guid);
+            _assetCacheDict.Remove(resId);
+            _assetTextureCacheDict.Remove(resId);
+            _textCacheDict.Remove(resId);
         }
     }
 }
